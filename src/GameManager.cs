@@ -56,7 +56,7 @@ public class GameManager : MonoBehaviour
         // Same re-lookup as for CoinText.
         BombText = GameObject.Find("BombText").GetComponent<TMP_Text>();
         Bombcount = Bombcount + increase;
-        BombText.text ="Bombs"+ Bombcount.ToString();
+        BombText.text ="Bombs: "+ Bombcount.ToString();
 
     }
 
