@@ -125,7 +125,7 @@ public class PlayerControl : MonoBehaviour
         userInput.GamePlay.Fly.performed += ctx => { PerformAction("Fly"); };
         userInput.GamePlay.Fly.canceled += ctx => { ResetFlight(); }; 
 
-        userInput.GamePlay.WallJump.performed += ctx => { PerformAction("WallJump"); }; 
+        userInput.GamePlay.WallJump.performed += ctx => { PerformAction("WallJump"); WallJump(); }; 
 
     }
 
@@ -476,7 +476,7 @@ public class PlayerControl : MonoBehaviour
 
         if(actionName.Contains("Fly"))
         {
-            CharacterAnimator.ResetTrigger("TrriggeredFlight");
+            CharacterAnimator.ResetTrigger("TriggeredFlight");
             performedDoubleJump = false;
             flightAsendDuration = savedFlightDuration;
             triggeredFlight = false;
@@ -501,7 +501,7 @@ public class PlayerControl : MonoBehaviour
 
     private void ResetFlight()
     {
-        
+        ResetAction("Fly");
     }
 
     private void WallJump()

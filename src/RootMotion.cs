@@ -39,6 +39,7 @@ public class RootMotion : MonoBehaviour
 
     void LateUpdate()
     {
+        Turn();
     }
 
     private void Turn()

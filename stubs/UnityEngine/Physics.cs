@@ -154,6 +154,9 @@ namespace UnityEngine
             }
         }
 
+        // A collider belongs to the body on its object or on a parent.
+        static bool HasBody(Transform t) => t != null && (t.GetComponent<Rigidbody>() != null || HasBody(t.parent));
+
         static bool Overlap(Collider a, Collider b) =>
             a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y && a.min.z < b.max.z && b.min.z < a.max.z;
 
@@ -168,7 +171,7 @@ namespace UnityEngine
                 {
                     Collider a = all[i], b = all[j];
                     if (a.gameObject != b.gameObject && (a.isTrigger || b.isTrigger) && Overlap(a, b)
-                        && (a.GetComponent<Rigidbody>() != null || b.GetComponent<Rigidbody>() != null))
+                        && (HasBody(a.transform) || HasBody(b.transform)))
                     {
                         now.Add((a, b));
                     }
