@@ -30,6 +30,7 @@ public class PerformanceStats : MonoBehaviour
         if(sendIt==false && collectDataTimer>=30)
         {
             print("sent");
+            TestValues();
             sendIt=true;
             
         }
