@@ -22,7 +22,7 @@ public abstract class Host : IDisposable
 
     void Collect(string message, string stackTrace, LogType type) => log.Add(message);
 
-    public void Dispose() => Application.logMessageReceived -= Collect;
+    public virtual void Dispose() => Application.logMessageReceived -= Collect;
 
     protected static GameObject Go(string name, float x = 0, float y = 0, float z = 0, string tag = "Untagged", Transform parent = null)
     {
