@@ -67,7 +67,7 @@ namespace UnityEngine
         internal override Vector3 extents => new Vector3(radius, Math.Max(height / 2, radius), radius);
     }
 
-    public class CharacterController : Collider
+    public class CharacterController : Component
     {
     }
 

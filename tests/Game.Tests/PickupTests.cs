@@ -33,7 +33,8 @@ public class PickupTests : Host
         Engine.Run(0.5f);
         Assert.Equal("Rings: 1", coinText.text);
         Assert.False(first.gameObject.activeSelf);
-        Assert.Equal("Sonic Ring Sound", Assert.Single(first.ring.oneShots).name);
+        Assert.NotNull(first.ding);
+        Assert.Same(first.ding, Assert.Single(first.ring.oneShots));
 
         Engine.Run(0.4f);
         Assert.Equal("Rings: 2", coinText.text);
