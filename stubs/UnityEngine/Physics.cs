@@ -73,12 +73,13 @@ namespace UnityEngine
 
     public static class Physics
     {
+        static readonly Vector3 earth = new Vector3(0, -9.81f, 0);
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-        public static Vector3 gravity;
+        public static Vector3 gravity = earth;
 
         internal static void Reset()
         {
-            gravity = new Vector3(0, -9.81f, 0);
+            gravity = earth;
             touching.Clear();
         }
 
