@@ -86,12 +86,9 @@ namespace UnityEngine
         static List<Collider> Colliders()
         {
             List<Collider> all = new List<Collider>();
-            foreach (GameObject go in Engine.objects)
+            foreach (GameObject go in GameObject.Live())
             {
-                if (go.activeInHierarchy)
-                {
-                    all.AddRange(go.components.FindAll(c => c is Collider).ConvertAll(c => (Collider)c));
-                }
+                all.AddRange(go.components.FindAll(c => c is Collider).ConvertAll(c => (Collider)c));
             }
             return all;
         }
@@ -132,11 +129,12 @@ namespace UnityEngine
                 {
                     continue;
                 }
+                Vector3 ownMin = own.min, ownMax = own.max, min = c.min, max = c.max;
                 int axis = -1;
                 float push = float.MaxValue;
                 for (int i = 0; i < 3 && push != 0; i++)
                 {
-                    float up = c.max[i] - own.min[i], down = own.max[i] - c.min[i];
+                    float up = max[i] - ownMin[i], down = ownMax[i] - min[i];
                     float d = up <= 0 || down <= 0 ? 0 : up < down ? up : -down;
                     if (Math.Abs(d) < Math.Abs(push))
                     {
@@ -158,8 +156,11 @@ namespace UnityEngine
         // A collider belongs to the body on its object or on a parent.
         static bool HasBody(Transform t) => t != null && (t.GetComponent<Rigidbody>() != null || HasBody(t.parent));
 
-        static bool Overlap(Collider a, Collider b) =>
-            a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y && a.min.z < b.max.z && b.min.z < a.max.z;
+        static bool Overlap(Collider a, Collider b)
+        {
+            Vector3 aMin = a.min, aMax = a.max, bMin = b.min, bMax = b.max;
+            return aMin.x < bMax.x && bMin.x < aMax.x && aMin.y < bMax.y && bMin.y < aMax.y && aMin.z < bMax.z && bMin.z < aMax.z;
+        }
 
         // OnTriggerEnter, then OnTriggerStay each step, then OnTriggerExit, on both objects.
         static void Triggers()
@@ -197,12 +198,9 @@ namespace UnityEngine
         {
             foreach ((Collider to, Collider other) in new[] { (a, b), (b, a) })
             {
-                foreach (Component c in to.gameObject.components.ToArray())
+                foreach (MonoBehaviour m in to.gameObject.Scripts())
                 {
-                    if (c is MonoBehaviour m && m.on)
-                    {
-                        m.Send(message, other);
-                    }
+                    m.Send(message, other);
                 }
             }
         }
@@ -218,16 +216,17 @@ namespace UnityEngine
                 {
                     continue;
                 }
+                Vector3 min = c.min, max = c.max;
                 float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
                 int axis = 0;
                 for (int i = 0; i < 3; i++)
                 {
                     if (Math.Abs(d[i]) < 1e-8f)
                     {
-                        enter = origin[i] <= c.min[i] || origin[i] >= c.max[i] ? float.PositiveInfinity : enter;
+                        enter = origin[i] <= min[i] || origin[i] >= max[i] ? float.PositiveInfinity : enter;
                         continue;
                     }
-                    float t1 = (c.min[i] - origin[i]) / d[i], t2 = (c.max[i] - origin[i]) / d[i];
+                    float t1 = (min[i] - origin[i]) / d[i], t2 = (max[i] - origin[i]) / d[i];
                     if (Math.Min(t1, t2) > enter)
                     {
                         enter = Math.Min(t1, t2);
