@@ -37,7 +37,7 @@ public class RootMotion : MonoBehaviour
     
   
 
-    void LateUpdate()
+    void FixedUpdate()
     {
         Turn();
     }

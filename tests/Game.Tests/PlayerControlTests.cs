@@ -196,7 +196,7 @@ public class PlayerControlTests : Host
         Assert.Equal(Vector3.forward, player.transform.forward);
 
         motion.walking = true;
-        Engine.Run(0.5f);
+        Engine.Run(0.5f, 1 / 60f);
         Assert.Equal(Mathf.Sin(45 * Mathf.Deg2Rad), player.transform.forward.x, 3);
     }
 }
