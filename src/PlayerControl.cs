@@ -73,6 +73,7 @@ public class PlayerControl : MonoBehaviour
     private bool performedFlight = false;
     private bool performWallJump = false;
     private bool jumped = false;
+    private Vector3 modelOffset;
 
     private AudioSource backgroundMusic;
 
@@ -111,6 +112,8 @@ public class PlayerControl : MonoBehaviour
 
         Player = this.GetComponent<PlayerBhysics>();
         Actions = this.GetComponent<ActionManager>();
+        // The model's place relative to this object, kept after Update unparents it.
+        modelOffset = CharacterAnimator.transform.localPosition;
         
         userInput.GamePlay.Movement.performed += ctx => { movementInput = ReadMovementInput(ctx); };
         userInput.GamePlay.Movement.canceled += ctx => { movementInput = Vector2.zero; }; 
@@ -310,6 +313,7 @@ public class PlayerControl : MonoBehaviour
         // Unparented so the model's rotation is set only here and isn't inherited from this
         // object.
         CharacterAnimator.transform.parent = null;
+        CharacterAnimator.transform.position = transform.TransformPoint(modelOffset);
         if (Player.Grounded)
         {
             canFly = false;

@@ -150,7 +150,7 @@ public class PlayerControlTests : Host
     }
 
     [Fact]
-    public void ASpringBelowTheModelBouncesTheBody()
+    public void ASpringBelowTheModelBouncesTheBodyWhereverItIs()
     {
         Scene();
         GameObject spring = Go("Spring", 0, 0.55f, 0, "Spring");
@@ -158,6 +158,17 @@ public class PlayerControlTests : Host
         Add<Spring>(spring, "bouncePower", 5f);
         Engine.Step();
         Assert.Equal(5, body.velocity.y, 1);
+
+        // The body leaves on a velocity of its own: the spring at the start stays behind, and one
+        // where it lands bounces it.
+        Object.Instantiate(spring, V(6, 0.55f, 0), Quaternion.identity);
+        Input.Press(KeyCode.D);
+        body.velocity = V(5, 0, 0);
+        Engine.Run(1.16f);
+        Assert.Equal(V(5.22f, 1, 0), player.transform.position);
+        Assert.Equal(0, body.velocity.y);
+        Engine.Run(0.1f);
+        Assert.True(body.velocity.y > 4);
     }
 
     [Fact]
