@@ -50,7 +50,7 @@ public static class Program
 
         player = Make("Tails", new Vector3(0, 1, 0), "Player");
         player.AddComponent<CapsuleCollider>();
-        player.AddComponent<Rigidbody>();
+        player.AddComponent<Rigidbody>().drag = 50;
         player.AddComponent<Animator>();
         Make("GroundChecker", new Vector3(0, 0.1f, 0), TAGS.GROUNDcHECKER, player.transform);
         Transform hand = Make("Hand", new Vector3(0.5f, 1, 1), parent: player.transform).transform;

@@ -60,6 +60,8 @@ public class AIMovement : MonoBehaviour
         //this is the patrol stage for the the AI when it moves from one spot to another 
         private void Patrol() 
         {
+        // A new point is chosen only once the agent is near the last one.
+        if (agent.pathPending || agent.remainingDistance > 0.5f) return;
         //the random point generated when patrolling 
         int destinationPoint = Random.Range(0, wayPoints.Length);
         this.destinationPoint = destinationPoint;

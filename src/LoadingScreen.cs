@@ -7,7 +7,7 @@ public class LoadingScreen : MonoBehaviour
 {
     [SerializeField]private float loadingBarAmount;
     [SerializeField]private Slider loadingBar;
-    [SerializeField]private string sceneToLoad;
+    [SerializeField]private string sceneToLoad = "CocoCoast";
     [SerializeField]private bool sceneLoaded;
 
     private AsyncOperation asyncOperation;
@@ -41,7 +41,7 @@ public class LoadingScreen : MonoBehaviour
     }
     IEnumerator LoadScene()
     {
-        asyncOperation = SceneManager.LoadSceneAsync("CocoCoast");
+        asyncOperation = SceneManager.LoadSceneAsync(sceneToLoad);
         // With activation held, Unity stops progress at 0.9 until it is allowed.
         asyncOperation.allowSceneActivation = false;
 

@@ -26,7 +26,8 @@ public class PickUpBomb : MonoBehaviour
     {
         if(other.tag=="Player")
         {
-            ring.PlayOneShot(ding);
+            // As in Rings: the pickup's own source would stop when it is deactivated.
+            AudioSource.PlayClipAtPoint(ding, transform.position);
             // This calls the class's own Destroy, which adds 10 bombs and deactivates the object
             // rather than destroying it.
             Destroy();

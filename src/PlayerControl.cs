@@ -134,8 +134,8 @@ public class PlayerControl : MonoBehaviour
 
     private void Start()
     {
-        // The slider range matches the ascend duration in seconds, but flight takes 1 off the
-        // slider every physics step.
+        // The slider range matches the ascend duration in seconds, and flight takes each physics
+        // step's time off it.
         staminaSlider.maxValue = savedFlightDuration;
         staminaSlider.value = savedFlightDuration;
 
@@ -199,7 +199,7 @@ public class PlayerControl : MonoBehaviour
 
 
         /* trigger jump */
-        if (triggeredJump && actionType == ACTIONTYPE.IDLE)
+        if (triggeredJump && (actionType == ACTIONTYPE.IDLE || actionType == ACTIONTYPE.JUMP))
         {
             actionType = ACTIONTYPE.JUMP;
 
@@ -224,7 +224,7 @@ public class PlayerControl : MonoBehaviour
 
 
         /* trigger double jump */
-        if (triggeredDoubleJump && actionType == ACTIONTYPE.JUMP)
+        if (triggeredDoubleJump && (actionType == ACTIONTYPE.JUMP || actionType == ACTIONTYPE.DOUBLEJUMP))
         {
             actionType = ACTIONTYPE.DOUBLEJUMP;
 
@@ -245,15 +245,14 @@ public class PlayerControl : MonoBehaviour
         {
             performedFlight = true;
             flightAsendDuration -= Time.deltaTime;
-            staminaSlider.value -= 1;
+            staminaSlider.value -= Time.deltaTime;
             if (flightAsendDuration > 0)
             {
                 Player.AddVelocity(Vector3.up * flightPower);
-                // When speed is above the remaining ascend time, velocity is cut to length 1. For
-                // example, speed 3 with 0.5 s left becomes speed 1.
-                if (Player.playerRb.velocity.magnitude > flightAsendDuration)
+                // Speed above MaximumSpeed is cut back to it.
+                if (Player.playerRb.velocity.magnitude > MaximumSpeed)
                 {
-                    Player.playerRb.velocity = Player.playerRb.velocity.normalized;
+                    Player.playerRb.velocity = Player.playerRb.velocity.normalized * MaximumSpeed;
                 }
             }
             else
@@ -300,8 +299,8 @@ public class PlayerControl : MonoBehaviour
             hasStamina = false;
         }
 
-        // This uses the sum of x and z over 3. So x=6, z=3 gives 3, and x=3, z=-3 gives 0.
-        CharacterAnimator.SetFloat("XZSpeed",Mathf.Abs((Player.playerRb.velocity.x +Player.playerRb.velocity.z)/3));
+        // The sizes of x and z summed over 3: x=6, z=3 gives 3, and x=3, z=-3 gives 2.
+        CharacterAnimator.SetFloat("XZSpeed",(Mathf.Abs(Player.playerRb.velocity.x) +Mathf.Abs(Player.playerRb.velocity.z))/3);
         CharacterAnimator.SetFloat("GroundSpeed", Player.playerRb.velocity.magnitude);
         CharacterAnimator.SetFloat("HorizontalInput", movementInput.x);
         CharacterAnimator.SetBool("Grounded", Player.Grounded);

@@ -28,7 +28,8 @@ public class Rings : MonoBehaviour
     {
         if (other.tag == "Player")
         {
-            ring.PlayOneShot(ding);
+            // Played from a new object, as the ring's own source stops when Destroy deactivates it.
+            AudioSource.PlayClipAtPoint(ding, transform.position);
             Destroy();
 
         }

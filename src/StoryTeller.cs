@@ -130,9 +130,10 @@ public class StoryTeller : MonoBehaviour
         {
             // haveCoversation is a one-shot trigger: it is cleared as soon as a line's coroutine
             // starts, so each Return or fade-in starts at most one line.
-            if (haveCoversation == true)
+            // Past the last line or clip no line starts.
+            if (haveCoversation == true && tailsLineCounter < scriptStorage.Length - 1)
             {
-                if (tailsIsTalking)
+                if (tailsIsTalking && tailsVoiceAudioCounter < tailsVoiceLines.Length)
                 {
                     FileInfo file = new FileInfo(tailsVoiceLines[tailsVoiceAudioCounter]);
                     StartCoroutine(ReadFromScript(CharacterName.TAILS, file.Name, "file:///" + tailsVoiceLines[tailsVoiceAudioCounter]));
@@ -140,7 +141,7 @@ public class StoryTeller : MonoBehaviour
                 }
                 // Speaker flags change only after the coroutine's request completes, so one
                 // speaker's turn cannot hand over within this frame.
-                if (amyIsTalking)
+                if (amyIsTalking && amyVoiceAudioCounter < amyVoiceLInes.Length)
                 {
                     FileInfo file2 = new FileInfo(amyVoiceLInes[amyVoiceAudioCounter]);
                     StartCoroutine(ReadFromScript(CharacterName.AMY, file2.Name, "file:///" + amyVoiceLInes[amyVoiceAudioCounter]));
@@ -239,16 +240,14 @@ public class StoryTeller : MonoBehaviour
         {
             string tailsVoiceLinesPath = Application.streamingAssetsPath + "/Audio/VoiceLines/"+"Tails_VO";
             tailsVoiceLines = Directory.GetFiles(tailsVoiceLinesPath, "*.ogg");
-            // Sorts only the first three paths; with fewer than three files Array.Sort throws
-            // ArgumentException.
-            Array.Sort(tailsVoiceLines, 0, 3);
+            Array.Sort(tailsVoiceLines);
             tailsVoiceAudioLoaded = true;
         }
         if(characterName.Contains(CharacterName.AMY))
         {
             string amyVoiceLinesPath = Application.streamingAssetsPath + "/Audio/VoiceLines/" + "Amy_VO";
             amyVoiceLInes = Directory.GetFiles(amyVoiceLinesPath, "*.ogg");
-            Array.Sort(amyVoiceLInes, 0, 3);
+            Array.Sort(amyVoiceLInes);
             amyVoiceAudioLoaded = true;
         }
     }
@@ -277,7 +276,6 @@ public class StoryTeller : MonoBehaviour
                 }
                 else
                 {
-                    tailsLineCounter++;
                     AudioClip _clip = DownloadHandlerAudioClip.GetContent(www);
                     _clip.name = clipName;
 
@@ -285,6 +283,7 @@ public class StoryTeller : MonoBehaviour
                     // advances.
                     if (!tailsAudioSource.isPlaying)
                     {
+                        tailsLineCounter++;
                         if (scriptStorage[tailsLineCounter].Contains(CharacterName.TAILS))
                         {
                             tailsLineCounter++;
@@ -306,6 +305,7 @@ public class StoryTeller : MonoBehaviour
                         {
                             // Replaces the ringtone clip on the shared sfx source.
                             sfxAudioSource.clip = explosion;
+                            sfxAudioSource.loop = false;
                             sfxAudioSource.Play();
                             tailsLineCounter++;
 
@@ -323,8 +323,6 @@ public class StoryTeller : MonoBehaviour
         }
         if(characterName.Contains(CharacterName.AMY) && amyIsTalking == true)
         {
-            // Amy's turn moves the cursor before her clip is requested.
-            tailsLineCounter++;
             using (var www = UnityWebRequestMultimedia.GetAudioClip(path, AudioType.OGGVORBIS))
             {
 
@@ -340,8 +338,10 @@ public class StoryTeller : MonoBehaviour
                     AudioClip _clip = DownloadHandlerAudioClip.GetContent(www);
                     _clip.name = clipName;
 
+                    // As for Tails, nothing advances while her line is still playing.
                     if (!amyAudioSource.isPlaying)
                     {
+                        tailsLineCounter++;
                         amyVoiceAudioCounter++;
                         // If the cursor is on Amy's tag, the subtitle is the following line;
                         // otherwise the current line is the subtitle itself.
@@ -362,8 +362,7 @@ public class StoryTeller : MonoBehaviour
                         
                     }
 
-                    // Runs even when Amy's source was busy; on a [TAILS] tag it steps past it and
-                    // returns the turn to Tails.
+                    // On a [TAILS] tag it steps past it and returns the turn to Tails.
                     if (scriptStorage[tailsLineCounter].Contains(CharacterName.TAILS))
                     {
                         tailsLineCounter++;

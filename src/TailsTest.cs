@@ -172,8 +172,9 @@ public class TailsTest : MonoBehaviour
                 gravity = 50;
             }
         }
-        // T always throws the shield; when grounded the same press also throws a bomb.
-        if (Input.GetKeyDown(KeyCode.T))
+        // T throws the shield unless it is still out; when grounded the same press also throws a
+        // bomb.
+        if (Input.GetKeyDown(KeyCode.T) && sheild.transform.parent != null)
         {
 
             StartCoroutine(ThrowSheild());
@@ -188,9 +189,12 @@ public class TailsTest : MonoBehaviour
         Physics.gravity = new Vector3(0, -gravity, 0);
         Move();
         Turn();
-        // Runs every physics step: charge rises 0.3 per step to the 100 cap, about 334 steps or
+        // Only while spin dashing: charge rises 0.3 per step to the 100 cap, about 334 steps or
         // 6.7 s at a 0.02 s step, and velocity is divided by SpinDashStillForce each step.
-        SpinDash();
+        if (isSpinDashing)
+        {
+            SpinDash();
+        }
         CheckForGround();
     }
     private void SpinDash()
@@ -279,6 +283,8 @@ public class TailsTest : MonoBehaviour
     {
         sheild.transform.parent = null;
         float height = this.transform.position.y;
+        // height is an absolute y, so the path is centred on the player's x and z.
+        pos = new Vector3(transform.position.x, 0, transform.position.z);
         // Turns the path from world forward toward `direction`; the default gives no rotation.
         Quaternion q = Quaternion.FromToRotation(Vector3.forward, direction);
         float timer = 0;
@@ -378,7 +384,7 @@ public class TailsTest : MonoBehaviour
     #region Dectect wall
     /// <summary>
     /// Entering a PushPull trigger arms pushing with that object; push stays set until W is
-    /// released.
+    /// released, or the trigger is left without pushing.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
@@ -392,6 +398,14 @@ public class TailsTest : MonoBehaviour
             anim.SetTrigger("Climb");
         }
 
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.gameObject.tag == "PushPull" && !Input.GetKey(KeyCode.W))
+        {
+            push = false;
+        }
     }
     #endregion
 }

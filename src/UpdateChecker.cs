@@ -27,7 +27,7 @@ public class UpdateChecker : MonoBehaviour
     }
     IEnumerator CheckForUpdates()
     {
-        UnityWebRequest request = UnityWebRequest.Get(versionTextUrl);
+        using UnityWebRequest request = UnityWebRequest.Get(versionTextUrl);
         yield return request.SendWebRequest();
         // On failure the update button stays hidden.
         if (request.isNetworkError || request.isHttpError)

@@ -47,6 +47,8 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
+        // Seconds; the host sets it, as blank clips have none.
+        public float length;
     }
 
     public enum AudioType
@@ -76,6 +78,17 @@ namespace UnityEngine
 
         public void Stop() => playing = false;
         public void PlayOneShot(AudioClip clip) => oneShots.Add(clip);
+
+        // A new object plays the clip and goes when it ends.
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            GameObject go = new GameObject("One shot audio");
+            go.transform.position = position;
+            AudioSource source = go.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+            Object.Destroy(go, clip.length);
+        }
     }
 
     public class Material

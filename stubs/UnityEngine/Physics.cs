@@ -16,7 +16,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         internal Vector3 pendingVelocity, pendingSpin;
-        public float mass = 1;
+        public float mass = 1, drag;
         public bool useGravity = true, isKinematic;
         public Vector3 velocity, angularVelocity;
 
@@ -105,6 +105,7 @@ namespace UnityEngine
                 if (!rb.isKinematic)
                 {
                     rb.velocity += rb.pendingVelocity + (rb.useGravity ? gravity * dt : Vector3.zero);
+                    rb.velocity *= 1 / (1 + rb.drag * dt);
                     rb.angularVelocity += rb.pendingSpin;
                     go.transform.position += rb.velocity * dt;
                     if (rb.angularVelocity != Vector3.zero)

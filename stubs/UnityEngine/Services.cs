@@ -97,6 +97,9 @@ namespace UnityEngine.AI
         public bool autoBraking = true;
 
         public Vector3 destination { get => target ?? transform.position; set => target = value; }
+        // Paths are straight lines, so none is ever pending.
+        public bool pathPending => false;
+        public float remainingDistance => Vector3.Distance(destination, transform.position);
 
         public bool SetDestination(Vector3 target)
         {

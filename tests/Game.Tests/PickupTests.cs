@@ -29,12 +29,13 @@ public class PickupTests : Host
         Hud();
         Rings first = Pickup<Rings>(2), second = Pickup<Rings>(4);
         Player(0, 0, 0, V(0, 0, 5));
+        first.ding.length = 1;
 
         Engine.Run(0.5f);
         Assert.Equal("Rings: 1", coinText.text);
         Assert.False(first.gameObject.activeSelf);
-        Assert.NotNull(first.ding);
-        Assert.Same(first.ding, Assert.Single(first.ring.oneShots));
+        AudioSource heard = GameObject.Find("One shot audio").GetComponent<AudioSource>();
+        Assert.True(heard.isPlaying && heard.clip == first.ding);
 
         Engine.Run(0.4f);
         Assert.Equal("Rings: 2", coinText.text);
@@ -47,11 +48,12 @@ public class PickupTests : Host
         Hud();
         PickUpBomb pickup = Pickup<PickUpBomb>(1);
         Player(0, 0, 0, V(0, 0, 5));
+        pickup.ding.length = 1;
 
         Engine.Run(0.3f);
         Assert.Equal("Bombs: 10", bombText.text);
         Assert.False(pickup.gameObject.activeSelf);
-        Assert.Single(pickup.ring.oneShots);
+        Assert.Same(pickup.ding, GameObject.Find("One shot audio").GetComponent<AudioSource>().clip);
     }
 
     [Fact]

@@ -27,7 +27,7 @@ public class PlayerControlTests : Host
         Add<PlayerControl>(player, "sourceAudio", audio, "capsuleCollider", capsule, "CharacterAnimator", anim,
             "startGameVoiceLines", new[] { voice }, "jumpSound", new[] { jump }, "staminaSlider", stamina,
             "JumpDuration", 0.5f, "JumpPower", 8f, "doubleJumpDuration", 0.5f, "doubleJumpPower", 6f,
-            "flightAsendDuration", 3f, "flightPower", 1f, "regainStaminaAmount", 1.5f, "skinRotationSpeed", 5f,
+            "flightAsendDuration", 3f, "flightPower", 1f, "MaximumSpeed", 10f, "regainStaminaAmount", 1.5f, "skinRotationSpeed", 5f,
             "SkiddingStartPoint", 3f, "SkiddingIntensity", -3f, "wallJumpPushOffPower", 8f, "wallJumpHeightToGain", 4f);
         player.SetActive(true);
         Engine.Step();
@@ -59,7 +59,8 @@ public class PlayerControlTests : Host
         Tap(KeyCode.Space, false);
         Assert.True(anim.GetBool("Jump"));
         Assert.False(anim.GetBool("DoubleJump"));
-        Assert.True(body.velocity.y > 6);
+        // Held, the jump goes on each physics step for its duration.
+        Assert.True(body.velocity.y > 12);
         Assert.Equal(jump, audio.oneShots[1]);
         Input.Release(KeyCode.Space);
         Engine.Step();
@@ -73,10 +74,11 @@ public class PlayerControlTests : Host
         Engine.Step();
 
         Input.Press(KeyCode.F);
-        Engine.Run(0.04f);
+        Engine.Run(1);
         Assert.True(anim.GetBool("TriggeredFlight"));
         Assert.True(anim.GetBool("CanFly"));
-        Assert.Equal(2, stamina.value);
+        Assert.Equal(2, stamina.value, 1);
+        Assert.Equal(10, body.velocity.y, 3);
     }
 
     [Fact]
@@ -85,7 +87,7 @@ public class PlayerControlTests : Host
         Scene();
         JumpTwice();
         Input.Press(KeyCode.F);
-        Engine.Run(0.1f);
+        Engine.Run(3.1f);
         Assert.Equal(0, stamina.value);
         Assert.True(anim.GetBool("FlyTired"));
         Assert.False(anim.GetBool("CanFly"));

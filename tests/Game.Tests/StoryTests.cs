@@ -1,3 +1,4 @@
+using System.IO;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -42,7 +43,17 @@ public class StoryTests : Host
     public void TheIntroPlaysItsSoundsFadesInAndReturnWalksTheDialogue()
     {
         Scene("Intro");
-        Engine.Run(1);
+        // Two clips serve Amy's two lines.
+        string third = Application.streamingAssetsPath + "/Audio/VoiceLines/Amy_VO/Amy_03.ogg";
+        File.Move(third, third + ".off");
+        try
+        {
+            Engine.Run(1);
+        }
+        finally
+        {
+            File.Move(third + ".off", third);
+        }
         Assert.Equal(birds, ambiance.clip);
         Assert.True(ambiance.isPlaying);
         Assert.Equal(0.2f, ambiance.volume, 2);
@@ -58,6 +69,10 @@ public class StoryTests : Host
         Engine.Run(1);
         Assert.Equal(0, fade.canvasRenderer.GetAlpha());
 
+        // Return while her line still plays steps nothing.
+        tails.Play();
+        Next();
+        tails.Stop();
         Next();
         Assert.Equal("Hello? Tails speaking.", tailsText.text);
         Assert.False(sfx.isPlaying);
@@ -69,13 +84,16 @@ public class StoryTests : Host
         Next();
         Assert.Equal("Hi Amy! Yes, I'm fixing the plane.", tailsText.text);
         Next();
-        Assert.True(sfx.isPlaying);
+        Assert.True(sfx.isPlaying && !sfx.loop);
         Assert.Equal(boom, sfx.clip);
         Next();
         Assert.Equal("What was that noise?!", amyText.text);
         Next();
         Assert.Equal("Something blew up near the beach. I'm on my way!", tailsText.text);
         Assert.Equal("Tails_03.ogg", tails.oneShots[3].name);
+        // Past the end, Return starts nothing.
+        Next();
+        Assert.Equal(4, tails.oneShots.Count);
     }
 
     [Fact]

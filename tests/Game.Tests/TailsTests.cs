@@ -72,7 +72,7 @@ public class TailsTests : Host
         Assert.True(anim.GetBool("Jump"));
         Assert.True(anim.GetBool("CanFly"));
         Engine.Run(0.5f);
-        Assert.False(tails.grounded);
+        Assert.True(player.transform.position.y > 5);
         Assert.Equal(4.5f, tails.flytime, 1);
 
         Input.Release(KeyCode.Space);
@@ -122,6 +122,13 @@ public class TailsTests : Host
         Add<BoxCollider>(box, "isTrigger", true);
         Add<triggerBox>(box, "pushblock", block, "PushboxSnap", snapped);
 
+        // Met and left without W: push ends.
+        block.transform.position = V(0, 1, 0);
+        Engine.Step();
+        block.transform.position = V(0, 1, 2);
+        Engine.Step();
+        Assert.False(tails.push);
+
         Input.Press(KeyCode.W);
         Engine.Run(0.3f);
         Assert.True(tails.push);
@@ -147,13 +154,17 @@ public class TailsTests : Host
     public void TThrowsTheShieldAndABombOnTheGround()
     {
         Scene();
+        player.transform.position = V(4, 1, 0);
         Hold(KeyCode.T, 0.02f);
         Assert.Null(shield.transform.parent);
         GameObject bomb = GameObject.Find("Bomb(Clone)");
         Assert.Equal(1, bomb.GetComponent<Rigidbody>().velocity.z, 2);
         Assert.NotNull(bomb.GetComponent<BombControl>());
 
-        Engine.Run(0.5f);
+        // Half way, the shield is at the far end of its path from the player.
+        Engine.Run(0.22f);
+        Assert.Equal(4, shield.transform.position.x, 0);
+        Engine.Run(0.28f);
         Assert.Equal(hand.transform, shield.transform.parent);
     }
 

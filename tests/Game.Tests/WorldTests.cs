@@ -46,9 +46,14 @@ public class WorldTests : Host
         Add<AIMovement>(enemy, "wayPoints", points, "target", player.transform, "lookRadius", 10f);
 
         Engine.Step();
-        Assert.Contains(agent.destination, new[] { points[0].position, points[1].position });
+        Vector3 point = agent.destination;
+        Assert.Contains(point, new[] { points[0].position, points[1].position });
+        // It keeps to that point until it gets there.
+        Engine.Run(0.5f);
+        Assert.Equal(point, agent.destination);
+        Assert.Equal(6.2f, Vector3.Distance(point, enemy.transform.position), 1);
 
-        player.transform.position = V(8, 0, 0);
+        player.transform.position = enemy.transform.position + V(8, 0, 0);
         Engine.Step();
         Assert.Equal(player.transform.position, agent.destination);
         Engine.Run(1);
