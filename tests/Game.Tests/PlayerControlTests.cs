@@ -27,8 +27,9 @@ public class PlayerControlTests : Host
         Add<PlayerControl>(player, "sourceAudio", audio, "capsuleCollider", capsule, "CharacterAnimator", anim,
             "startGameVoiceLines", new[] { voice }, "jumpSound", new[] { jump }, "staminaSlider", stamina,
             "JumpDuration", 0.5f, "JumpPower", 8f, "doubleJumpDuration", 0.5f, "doubleJumpPower", 6f,
-            "flightAsendDuration", 3f, "flightPower", 1f, "MaximumSpeed", 10f, "regainStaminaAmount", 1.5f, "skinRotationSpeed", 5f,
-            "SkiddingStartPoint", 3f, "SkiddingIntensity", -3f, "wallJumpPushOffPower", 8f, "wallJumpHeightToGain", 4f);
+            "flightAsendDuration", 3f, "flightPower", 1f, "regainStaminaAmount", 1.5f, "skinRotationSpeed", 5f,
+            "SkiddingStartPoint", 3f, "SkiddingIntensity", -3f, "wallJumpPushOffPower", 8f, "wallJumpHeightToGain", 4f,
+            "MaximumSpeed", 10f);
         player.SetActive(true);
         Engine.Step();
     }
