@@ -63,8 +63,7 @@ public class AIMovement : MonoBehaviour
         // A new point is chosen only once the agent is near the last one.
         if (agent.pathPending || agent.remainingDistance > 0.5f) return;
         //the random point generated when patrolling 
-        int destinationPoint = Random.Range(0, wayPoints.Length);
-        this.destinationPoint = destinationPoint;
+        destinationPoint = Random.Range(0, wayPoints.Length);
         //the way the AI send to go that random point 
         if (wayPoints.Length == 0)  return;  
         // Random.Range with ints excludes the upper bound, so the index stays within 0..Length-1;
